@@ -53,6 +53,11 @@ public class PlayArea : MonoBehaviour {
     public RawImage Hand,SlowHand,Left,Right;
     public Button VideoB;
 
+    void Awake()
+    {
+        AwakeMethod();
+    }
+
     /// <summary>
     /// Prepares the level. It activates the chosen bike, sets sky, light and start pose through
     /// SetBike, and shows only the map piece named by LevelName. PlayerPrefs Bike must be a valid

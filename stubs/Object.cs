@@ -9,7 +9,8 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		public string name { get; set; }
+		private string objectName;
+		public virtual string name { get { return objectName; } set { objectName = value; } }
 		internal bool destroyed;
 
 		// A destroyed object tests as null, as in Unity.
@@ -143,6 +144,7 @@ namespace UnityEngine
 	public class Component : Object
 	{
 		public GameObject gameObject { get; internal set; }
+		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public Transform transform { get { return gameObject.transform; } }
 		public string tag { get { return gameObject.tag; } }
 

@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// The host's part: sets PlayerPrefs, loads the play scene for each Map scene asked for, runs
@@ -131,8 +132,13 @@ public class Game
                 Press(false, Screen.width / 2f);
                 break;
             case "click":
-                PlayArea.gameObject.SendMessage(words[1]);
-                FollowLoad();
+                // A button that is not interactable takes no click.
+                Button button = words[1] == "VideoClick" ? PlayArea.VideoB : words[1] == "SlowBikeClick" ? PlayArea.SlowBikeImg : null;
+                if (button == null || button.interactable)
+                {
+                    PlayArea.gameObject.SendMessage(words[1]);
+                    FollowLoad();
+                }
                 break;
             case "wall":
                 PlayScene.Wall(Bike.transform);
@@ -158,7 +164,8 @@ public class Game
     }
 
     /// <summary>
-    /// Time, speed, gear, distance, coins, the open canvases and a scene loaded by the last command.
+    /// Time, speed, gear, the front wheel's steer angle, distance, coins, the open canvases and a scene
+    /// loaded by the last command.
     /// </summary>
     public string Status()
     {
@@ -170,8 +177,8 @@ public class Game
         string[] open = typeof(PlayArea).GetFields(BindingFlags.Public | BindingFlags.Instance)
             .Where(f => f.FieldType == typeof(Canvas) && ((Canvas)f.GetValue(playArea)).enabled)
             .Select(f => f.Name).ToArray();
-        return string.Format(CultureInfo.InvariantCulture, "t={0:F2} speed={1:F0} gear={2} dis={3} coins={4} panels={5}{6}",
-            Time.time, Bike.GetComponent<Rigidbody>().velocity.magnitude * 3.6f, Bike.currentGear, EasyTouchSwipe.dis, PlayerPrefs.GetInt("TotalCoins"),
-            open.Length == 0 ? "none" : string.Join(",", open), loaded == null ? "" : " scene=" + loaded);
+        return string.Format(CultureInfo.InvariantCulture, "t={0:F2} speed={1:F0} gear={2} steer={3:F1} dis={4} coins={5} panels={6}{7}",
+            Time.time, Bike.GetComponent<Rigidbody>().velocity.magnitude * 3.6f, Bike.currentGear, Bike.FrontWheelCollider.steerAngle,
+            EasyTouchSwipe.dis, PlayerPrefs.GetInt("TotalCoins"), open.Length == 0 ? "none" : string.Join(",", open), loaded == null ? "" : " scene=" + loaded);
     }
 }

@@ -93,9 +93,7 @@ public class PlayScreenTests : SceneTest
     public void CrashShowsTheCrashPanelAfterTwoSeconds()
     {
         Game game = Play("Level=3", "HighestDistance3=500", "TotalCoins=7");
-        game.Run(2);
-        game.Execute("wall");
-        game.Run(1);
+        HitTheWall(game);
         PlayArea playArea = game.PlayArea;
         Assert.True(game.Bike.crashed);
         Assert.False(playArea.PlayAreaMenu.enabled);
@@ -116,18 +114,15 @@ public class PlayScreenTests : SceneTest
     public void NewRecordOnlyWhenStrictlyLonger()
     {
         Game game = Play("Level=3");
+        HitTheWall(game);
         game.Run(2);
-        game.Execute("wall");
-        game.Run(3);
         Assert.True(game.PlayArea.NewRecordAlert.enabled);
         Assert.Equal(EasyTouchSwipe.dis, PlayerPrefs.GetInt("HighestDistance3"));
         Assert.Equal(EasyTouchSwipe.dis.ToString(), game.PlayArea.NewRecordTrophyText.text);
         Assert.Equal(1, game.PlayArea.ShareNo);
 
         game = Play("Level=3");
-        game.Run(2);
-        game.Execute("wall");
-        game.Run(1);
+        HitTheWall(game);
         PlayerPrefs.SetInt("HighestDistance3", EasyTouchSwipe.dis);
         game.Run(2);
         Assert.False(game.PlayArea.NewRecordAlert.enabled);
@@ -286,9 +281,8 @@ public class PlayScreenTests : SceneTest
     public void ShareBackReturnsToTheResultPanel()
     {
         Game game = Play("Level=3", "HighestDistance3=500", "TotalCoins=9");
+        HitTheWall(game);
         game.Run(2);
-        game.Execute("wall");
-        game.Run(3);
         // The replay view, which is not in this code, as the share screen leaves it.
         PlayArea playArea = game.PlayArea;
         playArea.CrashedAlert.enabled = false;

@@ -36,6 +36,16 @@ public abstract class SceneTest : IDisposable
         Assert.True(done(), "not reached in " + seconds + " s");
     }
 
+    /// <summary>
+    /// Rides 2 s, puts a wall ahead and rides 1 s more: the bike hits it.
+    /// </summary>
+    protected static void HitTheWall(Game game)
+    {
+        game.Run(2);
+        game.Execute("wall");
+        game.Run(1);
+    }
+
     protected static BGSound Sound
     {
         get { return GameObject.Find("forSound").GetComponent<BGSound>(); }

@@ -33,7 +33,7 @@ namespace UnityEngine
 
 	public static class StandInHost
 	{
-		public const float FixedStep = 0.02f;
+		private const float FixedStep = 0.02f;
 		/// <summary>Messages and coroutines that threw, each written to standard error.</summary>
 		public static int Errors { get; private set; }
 

@@ -36,12 +36,10 @@ namespace UnityEngine
 			return copy;
 		}
 
+		/// <summary>The active scene GameObjects, as an array of the given type.</summary>
 		public static Object[] FindObjectsOfType(Type type)
 		{
-			IEnumerable<Object> found = type == typeof(GameObject)
-				? StandInHost.Active().Cast<Object>()
-				: StandInHost.Active().SelectMany(g => g.components).Where(type.IsInstanceOfType);
-			Object[] list = found.ToArray();
+			Object[] list = StandInHost.Active().Where(type.IsInstanceOfType).ToArray<Object>();
 			Object[] typed = (Object[])Array.CreateInstance(type, list.Length);
 			Array.Copy(list, typed, list.Length);
 			return typed;
@@ -99,7 +97,7 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
 
 		/// <summary>Components of this object and its active descendants, depth first.</summary>
-		public IEnumerable<T> GetComponentsInChildren<T>()
+		internal IEnumerable<T> GetComponentsInChildren<T>()
 		{
 			if (!activeInHierarchy) return Enumerable.Empty<T>();
 			return components.OfType<T>().Concat(transform.children.ToArray().SelectMany(c => c.gameObject.GetComponentsInChildren<T>()));

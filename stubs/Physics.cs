@@ -47,7 +47,6 @@ namespace UnityEngine
 	public struct WheelHit
 	{
 		public Collider collider;
-		public Vector3 point;
 		public float forwardSlip, sidewaysSlip;
 	}
 
@@ -68,7 +67,7 @@ namespace UnityEngine
 			hit = new WheelHit();
 			if (!Physics.Cast(transform.TransformPoint(center), -transform.up, suspensionDistance + radius, false, out RaycastHit ray))
 				return false;
-			hit = new WheelHit { collider = ray.collider, point = ray.point, forwardSlip = forwardSlip, sidewaysSlip = sidewaysSlip };
+			hit = new WheelHit { collider = ray.collider, forwardSlip = forwardSlip, sidewaysSlip = sidewaysSlip };
 			return true;
 		}
 	}
@@ -81,10 +80,7 @@ namespace UnityEngine
 		public Transform transform { get { return collider.transform; } }
 	}
 
-	public class Collision
-	{
-		public Collider collider;
-	}
+	public class Collision { }
 
 	public struct LayerMask
 	{
@@ -183,8 +179,8 @@ namespace UnityEngine
 					}
 					else
 					{
-						Notify(other.gameObject, "OnCollisionEnter", new Collision { collider = own });
-						Notify(own.gameObject, "OnCollisionEnter", new Collision { collider = other });
+						Notify(other.gameObject, "OnCollisionEnter", new Collision());
+						Notify(own.gameObject, "OnCollisionEnter", new Collision());
 					}
 				}
 		}

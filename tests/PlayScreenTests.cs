@@ -1,3 +1,4 @@
+using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
@@ -246,7 +247,10 @@ public class PlayScreenTests : SceneTest
             using (TcpClient client = proxy.AcceptTcpClient())
             {
                 NetworkStream stream = client.GetStream();
-                stream.Read(new byte[4096], 0, 4096);
+                StreamReader request = new StreamReader(stream);
+                while (request.ReadLine().Length > 0)
+                {
+                }
                 byte[] reply = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 2\r\nConnection: close\r\n\r\nok");
                 stream.Write(reply, 0, reply.Length);
             }

@@ -129,7 +129,7 @@ namespace UnityEngine
 
 		private static float Get(Vector3 v, int axis) { return axis == 0 ? v.x : axis == 1 ? v.y : v.z; }
 
-		private static IEnumerable<BoxCollider> Boxes() { return StandInHost.Active().SelectMany(g => g.components.OfType<BoxCollider>()).ToArray(); }
+		private static BoxCollider[] Boxes() { return StandInHost.Active().SelectMany(g => g.components.OfType<BoxCollider>()).ToArray(); }
 
 		private static bool Overlap(BoxCollider a, BoxCollider b)
 		{
@@ -158,7 +158,7 @@ namespace UnityEngine
 
 		private static void Touch(Rigidbody body)
 		{
-			BoxCollider[] all = Boxes().ToArray();
+			BoxCollider[] all = Boxes();
 			foreach (BoxCollider own in body.gameObject.GetComponentsInChildren<BoxCollider>())
 				foreach (BoxCollider other in all)
 				{

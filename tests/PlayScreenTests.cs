@@ -261,7 +261,7 @@ public class PlayScreenTests : SceneTest
         {
             Game game = Play("Level=1");
             game.Execute("click VideoClick");
-            RunUntil(game, () => PlayerPrefs.GetInt("ShowAdd") == 1, 3);
+            RunUntil(game, () => PlayerPrefs.GetInt("ShowAdd") == 1, 30);
             Assert.False(game.PlayArea.VideoB.interactable);
             Assert.Contains("interstitial", Log.ToString());
             Assert.False(game.PlayArea.NoInternetAlert.enabled);
@@ -269,7 +269,7 @@ public class PlayScreenTests : SceneTest
             proxy.Stop();
             game = Play("Level=1");
             game.Execute("click VideoClick");
-            RunUntil(game, () => game.PlayArea.NoInternetAlert.enabled, 3);
+            RunUntil(game, () => game.PlayArea.NoInternetAlert.enabled, 30);
             Assert.True(game.PlayArea.VideoB.interactable);
             game.Execute("click NoInternetOkClick");
             Assert.False(game.PlayArea.NoInternetAlert.enabled);

@@ -16,6 +16,7 @@ public class EasyTouchSwipe : MonoBehaviour
     private float startX;
     private float travelled;
     private Vector3 lastPosition;
+    private Transform bike;
     private PlayArea playArea;
 
     void Start()
@@ -23,7 +24,8 @@ public class EasyTouchSwipe : MonoBehaviour
         dis = 0;
         swipeSteer = 0;
         playArea = GetComponent<PlayArea>();
-        lastPosition = playArea.Bike[PlayerPrefs.GetInt("Bike")].transform.position;
+        bike = playArea.Bike[PlayerPrefs.GetInt("Bike")].transform;
+        lastPosition = bike.position;
     }
 
     void Update()
@@ -43,7 +45,7 @@ public class EasyTouchSwipe : MonoBehaviour
             swipeSteer = 0;
         }
 
-        Vector3 position = playArea.Bike[PlayerPrefs.GetInt("Bike")].transform.position;
+        Vector3 position = bike.position;
         travelled += Vector3.Distance(position, lastPosition);
         lastPosition = position;
         dis = (int)travelled;

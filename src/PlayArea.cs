@@ -48,6 +48,10 @@ public class PlayArea : MonoBehaviour {
     public GameObject CoinDrift;
 
     private int Mode;
+    /// <summary>
+    /// Set when LevelUpValueSet raises Level in this scene; RetryClick undoes only that raise.
+    /// </summary>
+    private bool LevelRaised;
 
     [HideInInspector]
     public RawImage Hand,SlowHand,Left,Right;
@@ -869,6 +873,7 @@ public class PlayArea : MonoBehaviour {
             string s = "Level" + v;
 
             PlayerPrefs.SetString("LevelName", s);
+            LevelRaised = true;
 
         }
     }
@@ -929,11 +934,15 @@ public class PlayArea : MonoBehaviour {
             Destroy(foo1.GetComponent<AudioListener>());
         }
 
-        // Level is lowered by one before the map lookup, the inverse of the +1 that
-        // LevelUpValueSet applies on completion. The key read next is "Level" plus the lowered
-        // number.
+        // Where LevelUpValueSet raised Level on completion, Level and LevelName go back by one
+        // before the map lookup; at level 40 or after a crash nothing was raised and both stay.
+        // The key read next is "Level" plus the level being replayed.
         int MpMinus = PlayerPrefs.GetInt("Level");
-        PlayerPrefs.SetInt("Level", MpMinus - 1);
+        if (LevelRaised)
+        {
+            PlayerPrefs.SetInt("Level", MpMinus - 1);
+            PlayerPrefs.SetString("LevelName", "Level" + (MpMinus - 1));
+        }
 
         int mapLvl = PlayerPrefs.GetInt("Level" + PlayerPrefs.GetInt("Level"));
         string footext = "Map" + mapLvl;
@@ -1265,6 +1274,8 @@ public class PlayArea : MonoBehaviour {
                 anim1 = 4;
                 AnimPlaying = false;
                 CharacAnim = true;
+                // Take2's run may not have seen its clip end yet; only one run pays at a time.
+                StopCoroutine("CoinCollect");
                 StartCoroutine("CoinCollect");
             }
         }

@@ -164,13 +164,18 @@ public class PlayScreenTests : SceneTest
         Assert.Equal(3, PlayerPrefs.GetInt("Level"));
         Assert.Equal(6, PlayerPrefs.GetInt("UnlockMap"));
         Assert.InRange(PlayerPrefs.GetInt("HighestDistance2"), 295, 320);
+        Assert.Contains("scene=Map0", game.Execute("click RetryClick"));
+        Assert.Equal(2, PlayerPrefs.GetInt("Level"));
+        Assert.Equal("Level2", PlayerPrefs.GetString("LevelName"));
 
-        game = Play("Level=40", "UnlockMap=40", "LevelName=Level40");
+        game = Play("Level=40", "UnlockMap=40", "LevelName=Level40", "Level40=9", "Level39=8");
         game.Run(20);
         Assert.True(game.PlayArea.LevelCompleteAlert.enabled);
         Assert.Equal(40, PlayerPrefs.GetInt("Level"));
         Assert.Equal(40, PlayerPrefs.GetInt("UnlockMap"));
         Assert.Equal("Level40", PlayerPrefs.GetString("LevelName"));
+        Assert.Contains("scene=Map9", game.Execute("click RetryClick"));
+        Assert.Equal(40, PlayerPrefs.GetInt("Level"));
     }
 
     [Fact]
@@ -179,14 +184,14 @@ public class PlayScreenTests : SceneTest
         Game game = Play("Level=3", "Level3=5", "Level2=7");
         game.Run(0.1f);
         game.PlayArea.gameObject.SendMessage("RetryClick");
-        Assert.Equal("Map7", Application.requestedLevel);
-        Assert.Equal(2, PlayerPrefs.GetInt("Level"));
+        Assert.Equal("Map5", Application.requestedLevel);
+        Assert.Equal(3, PlayerPrefs.GetInt("Level"));
         Assert.NotNull(GameObject.Find("forSound").GetComponent<AudioListener>());
 
         string status = game.Execute("run 1");
-        Assert.Contains("scene=Map7", status);
+        Assert.Contains("scene=Map5", status);
         Assert.Contains("dis=", status);
-        Assert.Equal(2, PlayerPrefs.GetInt("Level"));
+        PlayerPrefs.SetInt("Level", 2);
         Assert.Contains("scene=Map7", game.Execute("click NextLevelClick"));
         Assert.Contains("scene=Map7", game.Execute("click RestartClick"));
         Assert.Equal(2, PlayerPrefs.GetInt("Level"));

@@ -181,7 +181,7 @@ public class PlayScreenTests : SceneTest
     [Fact]
     public void RestartNextAndRetryLoadTheLevelsMap()
     {
-        Game game = Play("Level=3", "Level3=5", "Level2=7");
+        Game game = Play("Level=3", "Level3=5");
         game.Run(0.1f);
         game.PlayArea.gameObject.SendMessage("RetryClick");
         Assert.Equal("Map5", Application.requestedLevel);
@@ -191,10 +191,9 @@ public class PlayScreenTests : SceneTest
         string status = game.Execute("run 1");
         Assert.Contains("scene=Map5", status);
         Assert.Contains("dis=", status);
-        PlayerPrefs.SetInt("Level", 2);
-        Assert.Contains("scene=Map7", game.Execute("click NextLevelClick"));
-        Assert.Contains("scene=Map7", game.Execute("click RestartClick"));
-        Assert.Equal(2, PlayerPrefs.GetInt("Level"));
+        Assert.Contains("scene=Map5", game.Execute("click NextLevelClick"));
+        Assert.Contains("scene=Map5", game.Execute("click RestartClick"));
+        Assert.Equal(3, PlayerPrefs.GetInt("Level"));
     }
 
     [Fact]

@@ -95,17 +95,17 @@ public class PlayArea : MonoBehaviour {
 
         }
 
-        GameObject foo = GameObject.Find("forSound");
+        GameObject forSound = GameObject.Find("forSound");
         
-        GameObject foo1 = GameObject.FindGameObjectWithTag("MainCamera");
+        GameObject mainCamera = GameObject.FindGameObjectWithTag("MainCamera");
         
         // A scene should have one AudioListener. It moves from forSound to the main camera for
         // play, and the scene-leaving handlers move it back. Nothing moves unless both objects are
         // found.
-        if (foo && foo1)
+        if (forSound && mainCamera)
         {
-            Destroy(foo.GetComponent<AudioListener>());
-            foo1.AddComponent<AudioListener>();
+            Destroy(forSound.GetComponent<AudioListener>());
+            mainCamera.AddComponent<AudioListener>();
         }
 
         CoinDrift.SetActive(false);
@@ -624,20 +624,20 @@ public class PlayArea : MonoBehaviour {
         int i = PlayerPrefs.GetInt("soundImage");
         if (i != 1)
         {
-            GameObject foo = GameObject.Find("forSound");
-            if (foo)
+            GameObject forSound = GameObject.Find("forSound");
+            if (forSound)
             {
-                BGSound sn = foo.GetComponent<BGSound>();
+                BGSound sn = forSound.GetComponent<BGSound>();
                 sn.bgStop();
                 sn.playAreaPlay();
             }
         }
         else if (i == 1)
         {
-            GameObject foo = GameObject.Find("forSound");
-            if (foo)
+            GameObject forSound = GameObject.Find("forSound");
+            if (forSound)
             {
-                BGSound sn = foo.GetComponent<BGSound>();
+                BGSound sn = forSound.GetComponent<BGSound>();
                 sn.bgStop();
                 sn.playAreaStop();
             }
@@ -664,10 +664,10 @@ public class PlayArea : MonoBehaviour {
         int i = PlayerPrefs.GetInt("sound2");
         if (i != 1)
         {
-            GameObject foo = GameObject.Find("forSound");
-            if (foo)
+            GameObject forSound = GameObject.Find("forSound");
+            if (forSound)
             {
-                BGSound sn = foo.GetComponent<BGSound>();
+                BGSound sn = forSound.GetComponent<BGSound>();
                 sn.BTEffect();
 
             }
@@ -702,10 +702,10 @@ public class PlayArea : MonoBehaviour {
     IEnumerator Crashed()
     {
        
-        GameObject foo = GameObject.Find("forSound");
-        if (foo)
+        GameObject forSound = GameObject.Find("forSound");
+        if (forSound)
         {
-            BGSound sn = foo.GetComponent<BGSound>();
+            BGSound sn = forSound.GetComponent<BGSound>();
             sn.bgStop();
             sn.playAreaStop();
 
@@ -744,10 +744,10 @@ public class PlayArea : MonoBehaviour {
                     CrashedAlert.enabled = true;
                     CrashedAlert.GetComponentInChildren<Animation>().Play();
                  
-            GameObject foo1 = GameObject.Find("forSound");
-            if (foo1)
+            GameObject forSoundAfterWait = GameObject.Find("forSound");
+            if (forSoundAfterWait)
             {
-                BGSound sn = foo1.GetComponent<BGSound>();
+                BGSound sn = forSoundAfterWait.GetComponent<BGSound>();
                 sn.LoseGame.Play();
 
             }
@@ -770,10 +770,10 @@ public class PlayArea : MonoBehaviour {
     IEnumerator LevelComplete()
     {
         ShareNo = 2;
-        GameObject foo = GameObject.Find("forSound");
-        if (foo)
+        GameObject forSound = GameObject.Find("forSound");
+        if (forSound)
         {
-            BGSound sn = foo.GetComponent<BGSound>();
+            BGSound sn = forSound.GetComponent<BGSound>();
             sn.bgStop();
             sn.playAreaStop();
             sn.PeopleClap.Play();
@@ -882,56 +882,56 @@ public class PlayArea : MonoBehaviour {
     {
         ClickSound();
 
-        GameObject foo = GameObject.Find("forSound");
+        GameObject forSound = GameObject.Find("forSound");
 
-        GameObject foo1 = GameObject.FindGameObjectWithTag("MainCamera");
+        GameObject mainCamera = GameObject.FindGameObjectWithTag("MainCamera");
 
-        if (foo && foo1)
+        if (forSound && mainCamera)
         {
-            foo.AddComponent<AudioListener>();
-            Destroy(foo1.GetComponent<AudioListener>());
+            forSound.AddComponent<AudioListener>();
+            Destroy(mainCamera.GetComponent<AudioListener>());
         }
 
         // Level<n> holds the map number of level n, and the scene is named Map<that number>. For
         // example, Level 7 with Level7 = 3 loads Map3. An unset key reads as 0 and gives Map0.
-        int mapLvl1 = PlayerPrefs.GetInt("Level" + PlayerPrefs.GetInt("Level"));
-        string footext1 = "Map" + mapLvl1;
-        Application.LoadLevel(footext1);
+        int mapLvl = PlayerPrefs.GetInt("Level" + PlayerPrefs.GetInt("Level"));
+        string sceneName = "Map" + mapLvl;
+        Application.LoadLevel(sceneName);
     }
 
     public void NextLevelClick()
     {
         ClickSound();
 
-        GameObject foo = GameObject.Find("forSound");
+        GameObject forSound = GameObject.Find("forSound");
 
-        GameObject foo1 = GameObject.FindGameObjectWithTag("MainCamera");
+        GameObject mainCamera = GameObject.FindGameObjectWithTag("MainCamera");
 
-        if (foo && foo1)
+        if (forSound && mainCamera)
         {
-            foo.AddComponent<AudioListener>();
-            Destroy(foo1.GetComponent<AudioListener>());
+            forSound.AddComponent<AudioListener>();
+            Destroy(mainCamera.GetComponent<AudioListener>());
         }
 
         // Same lookup as RestartClick: the scene comes from the map number stored under
         // Level<current level>.
         int mapLvl = PlayerPrefs.GetInt("Level" + PlayerPrefs.GetInt("Level"));
-        string footext = "Map" + mapLvl;
-        Application.LoadLevel(footext);
+        string sceneName = "Map" + mapLvl;
+        Application.LoadLevel(sceneName);
     }
 
     public void RetryClick()
     {
         ClickSound();
 
-        GameObject foo = GameObject.Find("forSound");
+        GameObject forSound = GameObject.Find("forSound");
 
-        GameObject foo1 = GameObject.FindGameObjectWithTag("MainCamera");
+        GameObject mainCamera = GameObject.FindGameObjectWithTag("MainCamera");
 
-        if (foo && foo1)
+        if (forSound && mainCamera)
         {
-            foo.AddComponent<AudioListener>();
-            Destroy(foo1.GetComponent<AudioListener>());
+            forSound.AddComponent<AudioListener>();
+            Destroy(mainCamera.GetComponent<AudioListener>());
         }
 
         // Where LevelUpValueSet raised Level on completion, Level and LevelName go back by one
@@ -945,8 +945,8 @@ public class PlayArea : MonoBehaviour {
         }
 
         int mapLvl = PlayerPrefs.GetInt("Level" + PlayerPrefs.GetInt("Level"));
-        string footext = "Map" + mapLvl;
-        Application.LoadLevel(footext);
+        string sceneName = "Map" + mapLvl;
+        Application.LoadLevel(sceneName);
     }
 
     /// <summary>
@@ -957,10 +957,10 @@ public class PlayArea : MonoBehaviour {
     {
         ClickSound();
         Time.timeScale = 0;
-        GameObject foo = GameObject.Find("forSound");
-        if (foo)
+        GameObject forSound = GameObject.Find("forSound");
+        if (forSound)
         {
-            BGSound sn = foo.GetComponent<BGSound>();
+            BGSound sn = forSound.GetComponent<BGSound>();
             sn.PlayAreaSd.volume = 0;
         }
 
@@ -984,10 +984,10 @@ public class PlayArea : MonoBehaviour {
     {
        
         ClickSound();
-        GameObject foo = GameObject.Find("forSound");
-        if (foo)
+        GameObject forSound = GameObject.Find("forSound");
+        if (forSound)
         {
-            BGSound sn = foo.GetComponent<BGSound>();
+            BGSound sn = forSound.GetComponent<BGSound>();
             sn.PlayAreaSd.volume = 1f;
         }
 
@@ -1012,15 +1012,15 @@ public class PlayArea : MonoBehaviour {
     {
         ClickSound();
 
-        GameObject foo = GameObject.Find("forSound");
+        GameObject forSound = GameObject.Find("forSound");
 
-        GameObject foo1 = GameObject.FindGameObjectWithTag("MainCamera");
+        GameObject mainCamera = GameObject.FindGameObjectWithTag("MainCamera");
 
-        if (foo && foo1)
+        if (forSound && mainCamera)
         {
-            foo.AddComponent<AudioListener>();
+            forSound.AddComponent<AudioListener>();
 
-            Destroy(foo1.GetComponent<AudioListener>());
+            Destroy(mainCamera.GetComponent<AudioListener>());
         }
 
         GameObject go = GameObject.Find("Add");
@@ -1112,12 +1112,12 @@ public class PlayArea : MonoBehaviour {
             Destroy(GetComponent<SwipeCamera>());
             gameObject.AddComponent<RMCSmoothCamera>();
 
-            GameObject foo = GameObject.Find("EZReplayManager");
-            if(foo)
+            GameObject replayManager = GameObject.Find("EZReplayManager");
+            if(replayManager)
             {
-            foo.GetComponent<ManageEZ>().BikeBlast.SetActive(true);
-            foo.GetComponent<ManageEZ>().RSF = GetComponent<RMCSmoothCamera>();
-            foo.GetComponent<ManageEZ>().TimeSlider.onValueChanged.RemoveAllListeners();
+            replayManager.GetComponent<ManageEZ>().BikeBlast.SetActive(true);
+            replayManager.GetComponent<ManageEZ>().RSF = GetComponent<RMCSmoothCamera>();
+            replayManager.GetComponent<ManageEZ>().TimeSlider.onValueChanged.RemoveAllListeners();
 
             }
             
@@ -1125,11 +1125,11 @@ public class PlayArea : MonoBehaviour {
       
       
         // The replay clone parent is kept in ReplayClone and hidden, not destroyed.
-        GameObject go = GameObject.Find("EZReplayM_sParent");
-        if (go)
+        GameObject replayParent = GameObject.Find("EZReplayM_sParent");
+        if (replayParent)
         {
-            ReplayClone = go;
-            go.SetActive(false);
+            ReplayClone = replayParent;
+            replayParent.SetActive(false);
         }
 
         // Detaches this object from its parent so it sits at the scene root.
@@ -1154,10 +1154,10 @@ public class PlayArea : MonoBehaviour {
             LevelCompleteCoinText.text = PlayerPrefs.GetInt("TotalCoins").ToString();
         }
 
-        GameObject foo1 = GameObject.Find("Add");
-        if (foo1)
+        GameObject go = GameObject.Find("Add");
+        if (go)
         {
-            GoogleMobileAdsDemoScript add = foo1.GetComponent<GoogleMobileAdsDemoScript>();
+            GoogleMobileAdsDemoScript add = go.GetComponent<GoogleMobileAdsDemoScript>();
             add.showB();
         }
     }

@@ -715,11 +715,10 @@ public class PlayArea : MonoBehaviour {
         // Scaled time: if the game is paused during these 2 s, the panel waits for resume.
         yield return new WaitForSeconds(2);
         CrashedTotalDistanceText.text = EasyTouchSwipe.dis.ToString();
-        int Mp = PlayerPrefs.GetInt("Level");
-        string mpValue = string.Empty + Mp;
+        int level = PlayerPrefs.GetInt("Level");
         // Records are kept per level under HighestDistance<level>, for example HighestDistance7.
         // Only a strictly longer distance counts.
-        if (EasyTouchSwipe.dis > PlayerPrefs.GetInt("HighestDistance"+mpValue))  
+        if (EasyTouchSwipe.dis > PlayerPrefs.GetInt("HighestDistance"+level))  
                 {
           
           
@@ -728,7 +727,7 @@ public class PlayArea : MonoBehaviour {
                     NewRecordTrophyText.text = EasyTouchSwipe.dis.ToString();
                     // The new record is saved before the panel shows it, so the trophy and
                     // distance texts read the same value.
-                    PlayerPrefs.SetInt("HighestDistance"+mpValue, EasyTouchSwipe.dis);
+                    PlayerPrefs.SetInt("HighestDistance"+level, EasyTouchSwipe.dis);
                     NewRecordCoinText.text = PlayerPrefs.GetInt("TotalCoins").ToString();
                     NewRecordAlert.enabled = true;
                     NewRecordAlert.GetComponentInChildren<Animation>().Play();
@@ -739,7 +738,7 @@ public class PlayArea : MonoBehaviour {
           
             ShareNo = 0;
             CrashedTotalDistanceText.text = EasyTouchSwipe.dis.ToString();
-                    CrashedTrophyText.text = PlayerPrefs.GetInt("HighestDistance"+mpValue).ToString();
+                    CrashedTrophyText.text = PlayerPrefs.GetInt("HighestDistance"+level).ToString();
                     CrashedCoinText.text = PlayerPrefs.GetInt("TotalCoins").ToString();
                     CrashedAlert.enabled = true;
                     CrashedAlert.GetComponentInChildren<Animation>().Play();
@@ -819,21 +818,20 @@ public class PlayArea : MonoBehaviour {
         Bike[PlayerPrefs.GetInt("Bike")].GetComponent<Rigidbody>().isKinematic = true;
         Bike[PlayerPrefs.GetInt("Bike")].GetComponent<RMCRealisticMotorcycleController>().enabled = false;
         EZReplayManager.get.stop();
-        // mpValue is taken before LevelUpValueSet raises Level at the end. This stores and shows
+        // level is read before LevelUpValueSet raises Level at the end. This stores and shows
         // the record under the level just finished. Calling LevelUpValueSet earlier would file it
         // under the next level.
-        int Mp = PlayerPrefs.GetInt("Level");
-        string mpValue = string.Empty + Mp;
+        int level = PlayerPrefs.GetInt("Level");
         // An equal distance is not a new record. The trophy text below reads the key after this
         // update, so it always shows the better of the old record and this run.
-        if ((EasyTouchSwipe.dis) > PlayerPrefs.GetInt("HighestDistance" + mpValue))
+        if (EasyTouchSwipe.dis > PlayerPrefs.GetInt("HighestDistance" + level))
         {
-            PlayerPrefs.SetInt("HighestDistance" + mpValue, EasyTouchSwipe.dis);  
+            PlayerPrefs.SetInt("HighestDistance" + level, EasyTouchSwipe.dis);  
         }
 
         LevelCompleteAlert.GetComponentInChildren<Animation>().Play();
         LevelCompleteTotalDistanceText.text = EasyTouchSwipe.dis.ToString();
-        LevelCompleteTrophyText.text = PlayerPrefs.GetInt("HighestDistance" + mpValue).ToString();
+        LevelCompleteTrophyText.text = PlayerPrefs.GetInt("HighestDistance" + level).ToString();
         LevelCompleteCoinText.text = PlayerPrefs.GetInt("TotalCoins").ToString();
         LevelCompleteTotalDriftText.text = PlayerPrefs.GetInt("TotalDrift").ToString();
         LevelCompleteAlert.enabled = true; 
@@ -860,19 +858,16 @@ public class PlayArea : MonoBehaviour {
     {
         if (PlayerPrefs.GetInt("Level") < 40)
         {
-            int lvl2 = PlayerPrefs.GetInt("Level");
-            PlayerPrefs.SetInt("Level", lvl2 + 1);
+            int level = PlayerPrefs.GetInt("Level");
+            PlayerPrefs.SetInt("Level", level + 1);
 
-            int i1 = PlayerPrefs.GetInt("UnlockMap");
-            if ((lvl2 + 1) > i1)
+            int unlockMap = PlayerPrefs.GetInt("UnlockMap");
+            if ((level + 1) > unlockMap)
             {
-                PlayerPrefs.SetInt("UnlockMap", i1 + 1);
+                PlayerPrefs.SetInt("UnlockMap", unlockMap + 1);
             }
 
-            int v = PlayerPrefs.GetInt("Level");
-            string s = "Level" + v;
-
-            PlayerPrefs.SetString("LevelName", s);
+            PlayerPrefs.SetString("LevelName", "Level" + PlayerPrefs.GetInt("Level"));
             LevelRaised = true;
 
         }
@@ -937,11 +932,11 @@ public class PlayArea : MonoBehaviour {
         // Where LevelUpValueSet raised Level on completion, Level and LevelName go back by one
         // before the map lookup; at level 40 or after a crash nothing was raised and both stay.
         // The key read next is "Level" plus the level being replayed.
-        int MpMinus = PlayerPrefs.GetInt("Level");
+        int level = PlayerPrefs.GetInt("Level");
         if (LevelRaised)
         {
-            PlayerPrefs.SetInt("Level", MpMinus - 1);
-            PlayerPrefs.SetString("LevelName", "Level" + (MpMinus - 1));
+            PlayerPrefs.SetInt("Level", level - 1);
+            PlayerPrefs.SetString("LevelName", "Level" + (level - 1));
         }
 
         int mapLvl = PlayerPrefs.GetInt("Level" + PlayerPrefs.GetInt("Level"));

@@ -36,7 +36,7 @@ public class PlayArea : MonoBehaviour {
     /// <summary>
     /// Trick cycle state for AnimationPlay, 0 to 4.
     /// </summary>
-    private int anim1;
+    private int trickState;
     public static bool CharacAnim;
     public Transform[] MapLevels;
     public Button SlowBikeImg;
@@ -796,7 +796,7 @@ public class PlayArea : MonoBehaviour {
         int animRan = UnityEngine.Random.Range(0, 2);
 
         // If a trick is already playing it is left to finish and the flags stay as they are.
-        // Setting anim1 to 1 puts the next AnimationPlay tap on Take4.
+        // Setting trickState to 1 puts the next AnimationPlay tap on Take4.
         if (!Bike[PlayerPrefs.GetInt("Bike")].GetComponentInChildren<Animation>().isPlaying)
         {
             if (animRan == 0)
@@ -808,7 +808,7 @@ public class PlayArea : MonoBehaviour {
                 Bike[PlayerPrefs.GetInt("Bike")].GetComponentInChildren<Animation>().CrossFade("Take1");
             }
 
-            anim1 = 1;
+            trickState = 1;
             AnimPlaying = false;
             CharacAnim = true;
         }
@@ -1175,9 +1175,9 @@ public class PlayArea : MonoBehaviour {
             Instantiate(Resources.Load("Coin1"), Vector3.zero, Quaternion.identity);
             if (!Bike[PlayerPrefs.GetInt("Bike")].GetComponentInChildren<Animation>().isPlaying)
             {
-                // Only when anim1 is 3, the state Take2 leaves behind, is CharacAnim cleared here.
+                // Only when trickState is 3, the state Take2 leaves behind, is CharacAnim cleared here.
                 // Other states keep the value AnimationPlay gave them.
-                if (anim1 == 3)
+                if (trickState == 3)
                 {
                     CharacAnim = false;
                 }
@@ -1189,8 +1189,8 @@ public class PlayArea : MonoBehaviour {
     /// <summary>
     /// Steps the rider through a fixed trick cycle, one clip per tap. State 0 plays Take1, then 1
     /// plays Take4, 2 plays Take2, 3 plays Take3, and 4 plays Take5 before returning to 0. A tap
-    /// while any clip is still playing is ignored and anim1 does not move. Take1, Take2 and Take3
-    /// start CoinCollect; Take4 and Take5 stop it.
+    /// while any clip is still playing is ignored and trickState does not move. Take1, Take2 and
+    /// Take3 start CoinCollect; Take4 and Take5 stop it.
     /// </summary>
     public void AnimationPlay()
     {
@@ -1215,13 +1215,13 @@ public class PlayArea : MonoBehaviour {
             PlayerPrefs.SetInt("Hand2", 123456);
         }
 
-        if (anim1 == 0)
+        if (trickState == 0)
         {
             if (!Bike[PlayerPrefs.GetInt("Bike")].GetComponentInChildren<Animation>().isPlaying)
             {
                
                 Bike[PlayerPrefs.GetInt("Bike")].GetComponentInChildren<Animation>().CrossFade("Take1");
-                anim1 = 1;
+                trickState = 1;
                 AnimPlaying = false;
                 CharacAnim = true;
                 StartCoroutine("CoinCollect");
@@ -1229,7 +1229,7 @@ public class PlayArea : MonoBehaviour {
 
         }
 
-        else if (anim1 == 1)
+        else if (trickState == 1)
         {
             if (!Bike[PlayerPrefs.GetInt("Bike")].GetComponentInChildren<Animation>().isPlaying)
             {
@@ -1237,13 +1237,13 @@ public class PlayArea : MonoBehaviour {
                
                
                 Bike[PlayerPrefs.GetInt("Bike")].GetComponentInChildren<Animation>().CrossFade("Take4");
-                anim1 = 2;
+                trickState = 2;
                 AnimPlaying = true;
                 CharacAnim = false;
                 StopCoroutine("CoinCollect");
             }
         }
-        else if (anim1 == 2)
+        else if (trickState == 2)
         {
             if (!Bike[PlayerPrefs.GetInt("Bike")].GetComponentInChildren<Animation>().isPlaying)
             {
@@ -1252,21 +1252,21 @@ public class PlayArea : MonoBehaviour {
                 // CoinCollect ties to it.
                 Bike[PlayerPrefs.GetInt("Bike")].GetComponentInChildren<Animation>()["Take2"].speed = 1.3f;
                 Bike[PlayerPrefs.GetInt("Bike")].GetComponentInChildren<Animation>().CrossFade("Take2");
-                anim1 = 3;
+                trickState = 3;
                 AnimPlaying = true;
                 CharacAnim = true;
                 StartCoroutine("CoinCollect");
             }
 
         }
-        else if (anim1 == 3)
+        else if (trickState == 3)
         {
             if (!Bike[PlayerPrefs.GetInt("Bike")].GetComponentInChildren<Animation>().isPlaying)
             {
           
                 Bike[PlayerPrefs.GetInt("Bike")].GetComponentInChildren<Animation>()["Take3"].speed = 1;
                 Bike[PlayerPrefs.GetInt("Bike")].GetComponentInChildren<Animation>().CrossFade("Take3");
-                anim1 = 4;
+                trickState = 4;
                 AnimPlaying = false;
                 CharacAnim = true;
                 // Take2's run may not have seen its clip end yet; only one run pays at a time.
@@ -1274,13 +1274,13 @@ public class PlayArea : MonoBehaviour {
                 StartCoroutine("CoinCollect");
             }
         }
-        else if (anim1 == 4)
+        else if (trickState == 4)
         {
             if (!Bike[PlayerPrefs.GetInt("Bike")].GetComponentInChildren<Animation>().isPlaying)
             {
                 
                 Bike[PlayerPrefs.GetInt("Bike")].GetComponentInChildren<Animation>().CrossFade("Take5");
-                anim1 = 0;
+                trickState = 0;
                 AnimPlaying = true;
                 CharacAnim = false;
                 StopCoroutine("CoinCollect");

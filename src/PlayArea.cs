@@ -621,8 +621,8 @@ public class PlayArea : MonoBehaviour {
     /// </summary>
     void VolumeONOFF()
     {
-        int i = PlayerPrefs.GetInt("soundImage");
-        if (i != 1)
+        int soundImage = PlayerPrefs.GetInt("soundImage");
+        if (soundImage != 1)
         {
             GameObject forSound = GameObject.Find("forSound");
             if (forSound)
@@ -632,7 +632,7 @@ public class PlayArea : MonoBehaviour {
                 sn.playAreaPlay();
             }
         }
-        else if (i == 1)
+        else if (soundImage == 1)
         {
             GameObject forSound = GameObject.Find("forSound");
             if (forSound)
@@ -646,8 +646,8 @@ public class PlayArea : MonoBehaviour {
 
     void VolumeONOFF1()
     {
-        int i = PlayerPrefs.GetInt("soundImage1");
-        if (i == 1)
+        int soundImage1 = PlayerPrefs.GetInt("soundImage1");
+        if (soundImage1 == 1)
         {
           
           
@@ -661,8 +661,8 @@ public class PlayArea : MonoBehaviour {
     /// </summary>
     void ClickSound()
     {
-        int i = PlayerPrefs.GetInt("sound2");
-        if (i != 1)
+        int sound2 = PlayerPrefs.GetInt("sound2");
+        if (sound2 != 1)
         {
             GameObject forSound = GameObject.Find("forSound");
             if (forSound)

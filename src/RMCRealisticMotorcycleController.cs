@@ -245,7 +245,7 @@ public class RMCRealisticMotorcycleController : MonoBehaviour
 	
 
         // Converts m/s to km/h.
-        Speed = rigid.velocity.magnitude * (3.6f);
+        Speed = rigid.velocity.magnitude * 3.6f;
 
 
         // Booster start speed grows with speed and reaches its default at 200 km/h; for example,
@@ -550,10 +550,10 @@ public class RMCRealisticMotorcycleController : MonoBehaviour
         // Pitch lean follows the pitch rate, smoothed, and stays within ±10 degrees.
         verticalLean = Mathf.Clamp(Mathf.Lerp(verticalLean, transform.InverseTransformDirection(rigid.angularVelocity).x * chassisVerticalLean, Time.deltaTime * 5), -10, 10);
 
-        WheelHit CorrectCollider;
-        RearWheelCollider.GetGroundHit(out CorrectCollider);
+        WheelHit GroundHit;
+        RearWheelCollider.GetGroundHit(out GroundHit);
 
-        float RearWForce = Mathf.Clamp(CorrectCollider.sidewaysSlip, -1f, 1f);
+        float RearWForce = Mathf.Clamp(GroundHit.sidewaysSlip, -1f, 1f);
         // The roll sign flips when moving backwards, so the body leans into the turn either way.
         if (transform.InverseTransformDirection(rigid.velocity).z > 0f)
         {
@@ -578,11 +578,11 @@ public class RMCRealisticMotorcycleController : MonoBehaviour
 
         if (WheelParticles.Count > 0)
         {
-            WheelHit CorrectCollider;
-            FrontWheelCollider.GetGroundHit(out CorrectCollider);
+            WheelHit GroundHit;
+            FrontWheelCollider.GetGroundHit(out GroundHit);
 
             // These slip thresholds match the ones SkidAudio uses.
-            if (Mathf.Abs(CorrectCollider.sidewaysSlip) > 0.25f || Mathf.Abs(CorrectCollider.forwardSlip) > 0.5f)
+            if (Mathf.Abs(GroundHit.sidewaysSlip) > 0.25f || Mathf.Abs(GroundHit.forwardSlip) > 0.5f)
             {
                 WheelParticles[0].GetComponent<ParticleEmitter>().emit = true;
 
@@ -592,8 +592,8 @@ public class RMCRealisticMotorcycleController : MonoBehaviour
                 WheelParticles[0].GetComponent<ParticleEmitter>().emit = false;
 
             }
-            RearWheelCollider.GetGroundHit(out CorrectCollider);
-            if (Mathf.Abs(CorrectCollider.sidewaysSlip) > 0.25f || Mathf.Abs(CorrectCollider.forwardSlip) > 0.5f)
+            RearWheelCollider.GetGroundHit(out GroundHit);
+            if (Mathf.Abs(GroundHit.sidewaysSlip) > 0.25f || Mathf.Abs(GroundHit.forwardSlip) > 0.5f)
             {
 
                 WheelParticles[1].GetComponent<ParticleEmitter>().emit = true;
@@ -639,20 +639,20 @@ public class RMCRealisticMotorcycleController : MonoBehaviour
     {
         if (!skidAudio)
         { return; }
-        WheelHit CorrectCollider;
-        FrontWheelCollider.GetGroundHit(out CorrectCollider);
+        WheelHit GroundHit;
+        FrontWheelCollider.GetGroundHit(out GroundHit);
         WheelHit RearWheelHit;
         RearWheelCollider.GetGroundHit(out RearWheelHit);
         int SOUNDS = PlayerPrefs.GetInt("soundImage1");
         if (SOUNDS != 1)
         {
-            if (Mathf.Abs(CorrectCollider.sidewaysSlip) > 0.25f || Mathf.Abs(RearWheelHit.forwardSlip) > 0.5f || Mathf.Abs(CorrectCollider.forwardSlip) > 0.5f)
+            if (Mathf.Abs(GroundHit.sidewaysSlip) > 0.25f || Mathf.Abs(RearWheelHit.forwardSlip) > 0.5f || Mathf.Abs(GroundHit.forwardSlip) > 0.5f)
             {
                 if (rigid.velocity.magnitude > 1)
                 {
                     // Example: sideways 0.3, front forward 0.6 and rear forward 0.2 give 0.3 + 0.8
                     // / 4 = 0.5.
-                    skidAudio.volume = Mathf.Abs(CorrectCollider.sidewaysSlip) + (Mathf.Abs(CorrectCollider.forwardSlip) + Mathf.Abs(RearWheelHit.forwardSlip)) / 4;
+                    skidAudio.volume = Mathf.Abs(GroundHit.sidewaysSlip) + (Mathf.Abs(GroundHit.forwardSlip) + Mathf.Abs(RearWheelHit.forwardSlip)) / 4;
                 }
                 else
                 {

@@ -1175,8 +1175,8 @@ public class PlayArea : MonoBehaviour {
             Instantiate(Resources.Load("Coin1"), Vector3.zero, Quaternion.identity);
             if (!Bike[PlayerPrefs.GetInt("Bike")].GetComponentInChildren<Animation>().isPlaying)
             {
-                // Only when trickState is 3, the state Take2 leaves behind, is CharacAnim cleared here.
-                // Other states keep the value AnimationPlay gave them.
+                // Only when trickState is 3, the state Take2 leaves behind, is CharacAnim cleared
+                // here. Other states keep the value AnimationPlay gave them.
                 if (trickState == 3)
                 {
                     CharacAnim = false;
